@@ -110,7 +110,7 @@ public partial class admin_user_AddPrepaid : conn
         string strTips = "给 " + ipMd.UserName + " [会员Id号：" + strUid + "] 充值：" + Money.Text + " 成功！";
         addLogs(strTips, 0);
 
-        clsJavaScript.ShowAndRedirect("操作成功", "addprepaid.aspx?Uid=" + strUid);
+        clsJavaScript.ShowAndRedirect("操作成功", "AddPrepaid.aspx?Uid=" + strUid);
 
     }
     protected void BtnLeave_Click(object sender, EventArgs e)

@@ -350,7 +350,7 @@ public partial class admin_user_AddUser : conn
             }
         }
         addLogs(tips, 0);
-        string strUrl = "AddUser.aspx?";
+        string strUrl = "addUser.aspx?";
 
         if (IsUser)
         {

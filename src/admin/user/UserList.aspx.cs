@@ -202,14 +202,14 @@ public partial class admin_user_UserList : conn
     //会员储值
     protected void BtnZc_Click(object sender, EventArgs e)
     {
-        Response.Redirect("AddPrePaid.aspx?Uid=" + UserId);
+        Response.Redirect("AddPrepaid.aspx?Uid=" + UserId);
     }
     //会员储值记录
     protected void BtnZcJl_Click(object sender, EventArgs e)
     {
         string RequestUrl = "UserList.aspx";
         cookie.AddCkeSession("StrUrl", RequestUrl);
-        Response.Redirect("PrePaidList.aspx?Uid=" + UserId);
+        Response.Redirect("PrepaidList.aspx?Uid=" + UserId);
     }
     //会员积分
     protected void BtnInt_Click(object sender, EventArgs e)
@@ -307,11 +307,11 @@ public partial class admin_user_UserList : conn
         cookie.AddCkeSession("StrUrl", RequestUrl);
         if (IsUser)
         {
-            Response.Redirect("AddUser.aspx");
+            Response.Redirect("addUser.aspx");
         }
         else
         {
-            Response.Redirect("AddUser.aspx?IsUser=0");
+            Response.Redirect("addUser.aspx?IsUser=0");
         }
     }
     //修改
@@ -323,11 +323,11 @@ public partial class admin_user_UserList : conn
         if (IsUser)
         {
 
-            Response.Redirect("AddUser.aspx?Uid=" + UserId);
+            Response.Redirect("addUser.aspx?Uid=" + UserId);
         }
         else
         {
-            Response.Redirect("AddUser.aspx?isUser=0&Uid=" + UserId);
+            Response.Redirect("addUser.aspx?isUser=0&Uid=" + UserId);
         }
     }
     //删除用户

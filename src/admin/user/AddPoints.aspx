@@ -1,0 +1,14 @@
+<%@ Page Language="C#" CodeFile="AddPoints.aspx.cs" Inherits="admin_UserInfo_AddPoints" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <uc1:CurrTool ID="CurrTool1" runat="server" />
+    <p>
+        <asp:HyperLink ID="hy_add" runat="server" Text="[增加积分]" />
+        <asp:HyperLink ID="hy_record" runat="server" Text="[积分记录]" />
+        <asp:HyperLink ID="hy_List" runat="server" Text="[会员列表]" />
+    </p>
+    <p>现有积分：<asp:Label ID="OldMoney" runat="server" /></p>
+    <p>增加分值：<asp:TextBox ID="Money" runat="server" /></p>
+    <p>备注：<asp:TextBox ID="txtbeizhu" runat="server" /></p>
+    <asp:Button ID="BtnArchive" runat="server" Text="增加" OnClick="BtnArchive_Click" />
+    <asp:Button ID="BtnLeave" runat="server" Text="返回" OnClick="BtnLeave_Click" />
+</asp:Content>
