@@ -16,7 +16,7 @@ install() {
 }
 
 stop() {
-    [ -f /tmp/mttshop-nginx.pid ] && nginx -p "$here/" -c conf/nginx.conf -s stop || true
+    [ -f /tmp/mttshop-nginx.pid ] && nginx -p "$here/" -c conf/nginx.conf -s stop 2>/dev/null || true
     [ -f /tmp/mttshop-fastcgi.pid ] && kill "$(cat /tmp/mttshop-fastcgi.pid)" 2>/dev/null || true
     rm -f /tmp/mttshop-fastcgi.pid
 }
