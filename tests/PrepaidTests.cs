@@ -2,7 +2,8 @@ using System;
 using System.Threading.Tasks;
 using Xunit;
 
-// Top-ups (AddPrepaid, PrepaidList) and points (AddPoints, PointsList) work alike
+// Top-ups (AddPrepaid, PrepaidList) and points (AddPoints, PointsList) work alike;
+// a change made while the form is open is kept
 public class PrepaidTests
 {
     [Theory]
@@ -17,8 +18,9 @@ public class PrepaidTests
         await browser.Post("BtnArchive", ("Money", "12.5"), ("txtbeizhu", "备注" + name));
         Assert.Contains(Browser.Alert("操作成功"), browser.Html);
         await browser.Get("user/" + page + ".aspx?Uid=" + uid);
+        Db.Scalar("UPDATE UserInfo SET " + field + "=" + field + "+100 WHERE Uid=" + uid);
         await browser.Post("BtnArchive", ("Money", "10"), ("txtbeizhu", "备注" + name));
-        Assert.Equal(22.5m, Db.Scalar("SELECT " + field + " FROM UserInfo WHERE Uid=" + uid));
+        Assert.Equal(122.5m, Db.Scalar("SELECT " + field + " FROM UserInfo WHERE Uid=" + uid));
         Assert.Equal(2L, Db.Scalar("SELECT count(*) FROM " + table + " WHERE UserId=" + uid + " AND UserName='" + name + "' AND beizhu='备注" + name + "'"));
         Assert.Equal(1L, Db.Scalar("SELECT count(*) FROM System_Log WHERE LogContent='给 " + name + " [会员Id号：" + uid + "] " + log + "：10 成功！'"));
 

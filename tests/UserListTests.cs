@@ -102,6 +102,8 @@ public class UserListTests
         for (int i = 0; i < cases.GetLength(0); i++)
         {
             await browser.Get("user/UserList.aspx?IsUser=0");
+            await browser.Post(cases[i, 0]);
+            Assert.Contains(Browser.Alert("请选择需要操作的项！"), browser.Html);
             await browser.Post(Browser.Link(browser.Row(name), "选择"));
             await browser.Post(cases[i, 0]);
             Assert.EndsWith(cases[i, 1] + uid, browser.Url.AbsoluteUri);

@@ -88,7 +88,7 @@ public partial class admin_UserInfo_AddPoints : conn
             clsJavaScript.Show(ex.Message);
             return;
         }
-        userMd.Points = Convert.ToDouble(OldMoney.Text) + Convert.ToDouble(Money.Text);
+        userMd.Points = Convert.ToDouble(getUserField(strUid, "Points")) + Convert.ToDouble(Money.Text);
 
         mttShopBL.BLUserInfo.Update(userMd, " WHERE Uid=" + strUid);
 

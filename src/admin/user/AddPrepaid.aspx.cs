@@ -94,7 +94,7 @@ public partial class admin_user_AddPrepaid : conn
             clsJavaScript.Show(ex.Message);
             return;        
         }
-        iMd.Money = Convert.ToDouble(OldMoney.Text) + Convert.ToDouble(Money.Text);
+        iMd.Money = Convert.ToDouble(getUserField(strUid, "Money")) + Convert.ToDouble(Money.Text);
 
         string strWhere = " WHERE Uid=" + strUid;
 

@@ -202,24 +202,44 @@ public partial class admin_user_UserList : conn
     //会员储值
     protected void BtnZc_Click(object sender, EventArgs e)
     {
+        if (DataGrid1.SelectedItem == null)//判断有选择行
+        {
+            clsJavaScript.Show("请选择需要操作的项！");
+            return;
+        }
         Response.Redirect("AddPrepaid.aspx?Uid=" + UserId);
     }
     //会员储值记录
     protected void BtnZcJl_Click(object sender, EventArgs e)
     {
-        string RequestUrl = "UserList.aspx";
+        if (DataGrid1.SelectedItem == null)//判断有选择行
+        {
+            clsJavaScript.Show("请选择需要操作的项！");
+            return;
+        }
+        string RequestUrl = "UserList.aspx?IsUser=0";
         cookie.AddCkeSession("StrUrl", RequestUrl);
         Response.Redirect("PrepaidList.aspx?Uid=" + UserId);
     }
     //会员积分
     protected void BtnInt_Click(object sender, EventArgs e)
     {
+        if (DataGrid1.SelectedItem == null)//判断有选择行
+        {
+            clsJavaScript.Show("请选择需要操作的项！");
+            return;
+        }
         Response.Redirect("AddPoints.aspx?Uid=" + UserId);
     }
     //会员积分记录
     protected void BtnIntJl_Click(object sender, EventArgs e)
     {
-        string RequestUrl = "UserList.aspx";
+        if (DataGrid1.SelectedItem == null)//判断有选择行
+        {
+            clsJavaScript.Show("请选择需要操作的项！");
+            return;
+        }
+        string RequestUrl = "UserList.aspx?IsUser=0";
         cookie.AddCkeSession("StrUrl", RequestUrl);
         Response.Redirect("PointsList.aspx?Uid=" + UserId);
     }
@@ -303,7 +323,7 @@ public partial class admin_user_UserList : conn
     //添加用户
     protected void BtnInsert_Click(object sender, EventArgs e)
     {
-        string RequestUrl = "UserList.aspx?isUser=" + IsUser;
+        string RequestUrl = "UserList.aspx" + (IsUser ? "" : "?IsUser=0");
         cookie.AddCkeSession("StrUrl", RequestUrl);
         if (IsUser)
         {
@@ -317,8 +337,13 @@ public partial class admin_user_UserList : conn
     //修改
     protected void BtnEdit_Click(object sender, EventArgs e)
     {
+        if (DataGrid1.SelectedItem == null)//判断有选择行
+        {
+            clsJavaScript.Show("请选择需要操作的项！");
+            return;
+        }
 
-        string RequestUrl = "UserList.aspx&IsUser=" + IsUser;
+        string RequestUrl = "UserList.aspx" + (IsUser ? "" : "?IsUser=0");
         cookie.AddCkeSession("StrUrl", RequestUrl);
         if (IsUser)
         {
