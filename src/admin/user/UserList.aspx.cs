@@ -202,9 +202,8 @@ public partial class admin_user_UserList : conn
     //会员储值
     protected void BtnZc_Click(object sender, EventArgs e)
     {
-        if (DataGrid1.SelectedItem == null)//判断有选择行
+        if (!SelectedRow())//判断有选择行
         {
-            clsJavaScript.Show("请选择需要操作的项！");
             return;
         }
         Response.Redirect("AddPrepaid.aspx?Uid=" + UserId);
@@ -212,9 +211,8 @@ public partial class admin_user_UserList : conn
     //会员储值记录
     protected void BtnZcJl_Click(object sender, EventArgs e)
     {
-        if (DataGrid1.SelectedItem == null)//判断有选择行
+        if (!SelectedRow())//判断有选择行
         {
-            clsJavaScript.Show("请选择需要操作的项！");
             return;
         }
         string RequestUrl = "UserList.aspx?IsUser=0";
@@ -224,9 +222,8 @@ public partial class admin_user_UserList : conn
     //会员积分
     protected void BtnInt_Click(object sender, EventArgs e)
     {
-        if (DataGrid1.SelectedItem == null)//判断有选择行
+        if (!SelectedRow())//判断有选择行
         {
-            clsJavaScript.Show("请选择需要操作的项！");
             return;
         }
         Response.Redirect("AddPoints.aspx?Uid=" + UserId);
@@ -234,9 +231,8 @@ public partial class admin_user_UserList : conn
     //会员积分记录
     protected void BtnIntJl_Click(object sender, EventArgs e)
     {
-        if (DataGrid1.SelectedItem == null)//判断有选择行
+        if (!SelectedRow())//判断有选择行
         {
-            clsJavaScript.Show("请选择需要操作的项！");
             return;
         }
         string RequestUrl = "UserList.aspx?IsUser=0";
@@ -337,9 +333,8 @@ public partial class admin_user_UserList : conn
     //修改
     protected void BtnEdit_Click(object sender, EventArgs e)
     {
-        if (DataGrid1.SelectedItem == null)//判断有选择行
+        if (!SelectedRow())//判断有选择行
         {
-            clsJavaScript.Show("请选择需要操作的项！");
             return;
         }
 
@@ -455,5 +450,14 @@ public partial class admin_user_UserList : conn
             clsJavaScript.Show("请选择需要操作的项！");
         }
         return a;
+    }
+    protected bool SelectedRow()
+    {
+        if (DataGrid1.SelectedItem == null)
+        {
+            clsJavaScript.Show("请选择需要操作的项！");
+            return false;
+        }
+        return true;
     }
 }
