@@ -380,18 +380,17 @@ public partial class admin_user_UserList : conn
             CheckBox chkExp = (CheckBox)DataGrid1.Items[i].FindControl("ChkSelect");
             if (chkExp.Checked)
             {
-                Literal ltlCola = (Literal)DataGrid1.Items[i].FindControl("UId");
-                string ltlCola2 = DataGrid1.Items[i].Cells[4].Text;
+                string strUserName = DataGrid1.Items[i].Cells[4].Text;
                 Md_System_Log model = new Md_System_Log();
                 if (IsUser)
                 {
                     model.LogFileName = "修改员工状态！";
-                    model.LogContent = Session["LoginUserName"].ToString() + "成功将 " + ltlCola2 + " 员工删除";
+                    model.LogContent = Session["LoginUserName"].ToString() + "成功将 " + strUserName + " 员工删除";
                 }
                 else
                 {
                     model.LogFileName = "锁定会员！";
-                    model.LogContent = Session["LoginUserName"].ToString() + "成功删除 " + ltlCola2 + " 会员";
+                    model.LogContent = Session["LoginUserName"].ToString() + "成功删除 " + strUserName + " 会员";
                 }
 
                 model.Logtype = 0;
